@@ -1,0 +1,21 @@
+using System;
+
+namespace SchaedelSchaedelSchaedel
+{
+#if WINDOWS || XBOX
+	public static class Program
+	{
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main()
+		{
+			using (Game1 game = new Game1())
+			{
+				game.Run();
+			}
+		}
+	}
+#endif
+}
