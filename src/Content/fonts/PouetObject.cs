@@ -13,7 +13,7 @@ namespace SchaedelSchaedelSchaedel{
 		public PouetObject(string file){
 			StreamReader reader = new StreamReader(file);
 			
-			int n = rnd.Next (2000);
+			int n = rnd.Next (1, File.ReadAllText (file).Split (new string[]{"--EOComment--"}, StringSplitOptions.None).Length);
 			Thread.Sleep (5);
 			for(int i=0;i<n;i++){
 				comment = "";
