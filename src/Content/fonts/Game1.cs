@@ -160,6 +160,7 @@ namespace SchaedelSchaedelSchaedel
 								for(int i = 0;i<score.Length;i++){
 									score[i]=0;
 								}
+								questioncounter = 0;
 							}
 							run = true;
 						}
