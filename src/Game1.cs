@@ -45,7 +45,7 @@ namespace SchaedelSchaedelSchaedel
 
 		PouetObject[] possibilities = new PouetObject[4];
 		Random rnd = new Random ();
-		Color riwrocol = Color.White;
+		Color answercolor = Color.White;
 		
         public string title = "--false--";
 
@@ -91,15 +91,15 @@ namespace SchaedelSchaedelSchaedel
 
 
 			for (int i=0;i<200;i++) {
-				var tempoo = new PouetObject ("pc2.txt");
+				var prod = new PouetObject ("pc2.txt");
 				do{
-					tempoo = new PouetObject ("pc2.txt");
-					if(tempoo.Comment.Length < 15 || tempoo.Comment.Length > 90 || tempoo.Comment.Split('\n').Length>4){
-						tempoo.Comment = "--false--";
+					prod = new PouetObject ("pc2.txt");
+					if(prod.Comment.Length < 15 || prod.Comment.Length > 90 || prod.Comment.Split('\n').Length>4){
+						prod.Comment = "--false--";
 					}else{
-						polist.Add (tempoo);
+						polist.Add (prod);
 					}
-				}while (tempoo.Comment == "--false--");
+				}while (prod.Comment == "--false--");
 			}
         }
 
@@ -205,10 +205,10 @@ namespace SchaedelSchaedelSchaedel
 						answer = 3;
 					}
 
-						riwrocol = Color.White;
+						answercolor = Color.White;
 				}else{
 					fadeopacity-=0.005f;
-					riwrocol = Color.Green;
+					answercolor = Color.Green;
 					if(fadeopacity<=0){
 						fadeopacity = 1;
 						fade = false;
@@ -274,13 +274,13 @@ namespace SchaedelSchaedelSchaedel
 
 			if (mode == 1) {
 				spriteBatch.DrawString (fonts [0], title, centerVector - (fonts [0].MeasureString (title) / 2), Color.Black * 0.5f * fadeopacity);
-				spriteBatch.DrawString (fonts [0], title, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (title) / 2), riwrocol * fadeopacity);
+				spriteBatch.DrawString (fonts [0], title, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (title) / 2), answercolor * fadeopacity);
 
 				if (fade) {
 					spriteBatch.DrawString (fonts [1], titleandauthor, centerVector 
 					                        - new Vector2 (0, 60) - (fonts [1].MeasureString (titleandauthor) / 2), Color.Black * 0.5f * fadeopacity);
 					spriteBatch.DrawString (fonts [1], titleandauthor, centerVector 
-					                        - new Vector2 (0, 60) - (fonts [1].MeasureString (titleandauthor) / 2 + new Vector2 (2, 4)), riwrocol * fadeopacity);
+					                        - new Vector2 (0, 60) - (fonts [1].MeasureString (titleandauthor) / 2 + new Vector2 (2, 4)), answercolor * fadeopacity);
 
 				}
 
@@ -288,11 +288,11 @@ namespace SchaedelSchaedelSchaedel
 				spriteBatch.DrawString (fonts [1], titleandauthor, centerVector 
 				                        - new Vector2 (0, 60) - (fonts [1].MeasureString (titleandauthor) / 2), Color.Black * 0.5f * fadeopacity);
 				spriteBatch.DrawString (fonts [1], titleandauthor, centerVector 
-				                        - new Vector2 (0, 60) - (fonts [1].MeasureString (titleandauthor) / 2 + new Vector2 (2, 4)), riwrocol * fadeopacity);
+				                        - new Vector2 (0, 60) - (fonts [1].MeasureString (titleandauthor) / 2 + new Vector2 (2, 4)), answercolor * fadeopacity);
 
 				if (fade) {
 					spriteBatch.DrawString (fonts [0], title, centerVector - (fonts [0].MeasureString (title) / 2), Color.Black * 0.5f * fadeopacity);
-					spriteBatch.DrawString (fonts [0], title, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (title) / 2), riwrocol * fadeopacity);
+					spriteBatch.DrawString (fonts [0], title, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (title) / 2), answercolor * fadeopacity);
 				}
 			}
           
