@@ -47,7 +47,7 @@ namespace SchaedelSchaedelSchaedel
 		Random rnd = new Random ();
 		Color answercolor = Color.White;
 		
-        public string title = "--false--";
+        public string comment = "--false--";
 
         public Game1()
         {
@@ -121,7 +121,7 @@ namespace SchaedelSchaedelSchaedel
             ks = Keyboard.GetState();
 			if (!gameend) {
 				titleandauthor = polist [index].Title + "  by  " + polist [index].Author;
-				title = polist [index].Comment;
+				comment = polist [index].Comment;
 
 				if (answer != 5){
 					if (rightnum == answer || !run) {
@@ -180,7 +180,7 @@ namespace SchaedelSchaedelSchaedel
 					}
 				}
 				if (questioncounter == 20){
-					title = "Player1: "+score[0]+" pts.        Player2: "+score[1]+" pts.";
+					comment = "Player1: "+score[0]+" pts.        Player2: "+score[1]+" pts.";
 
 					titleandauthor = (score[0]>score[1])?"Player 1 wins.":(score[0]==score[1])?"Draw!":"Player2 wins.";
 					titleandauthor+="\nPress Space to restart";
@@ -273,8 +273,8 @@ namespace SchaedelSchaedelSchaedel
 
 
 			if (mode == 1) {
-				spriteBatch.DrawString (fonts [0], title, centerVector - (fonts [0].MeasureString (title) / 2), Color.Black * 0.5f * fadeopacity);
-				spriteBatch.DrawString (fonts [0], title, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (title) / 2), answercolor * fadeopacity);
+				spriteBatch.DrawString (fonts [0], comment, centerVector - (fonts [0].MeasureString (comment) / 2), Color.Black * 0.5f * fadeopacity);
+				spriteBatch.DrawString (fonts [0], comment, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (comment) / 2), answercolor * fadeopacity);
 
 				if (fade) {
 					spriteBatch.DrawString (fonts [1], titleandauthor, centerVector 
@@ -291,8 +291,8 @@ namespace SchaedelSchaedelSchaedel
 				                        - new Vector2 (0, 60) - (fonts [1].MeasureString (titleandauthor) / 2 + new Vector2 (2, 4)), answercolor * fadeopacity);
 
 				if (fade) {
-					spriteBatch.DrawString (fonts [0], title, centerVector - (fonts [0].MeasureString (title) / 2), Color.Black * 0.5f * fadeopacity);
-					spriteBatch.DrawString (fonts [0], title, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (title) / 2), answercolor * fadeopacity);
+					spriteBatch.DrawString (fonts [0], comment, centerVector - (fonts [0].MeasureString (comment) / 2), Color.Black * 0.5f * fadeopacity);
+					spriteBatch.DrawString (fonts [0], comment, centerVector - new Vector2 (2, 4) - (fonts [0].MeasureString (comment) / 2), answercolor * fadeopacity);
 				}
 			}
           

@@ -100,7 +100,7 @@ public class GameTests
 				Fade(game);
 		}
 		Assert.True(Get<bool>(game, "gameend"));
-		Assert.Equal("Player1: 0 pts.        Player2: 20 pts.", game.title);
+		Assert.Equal("Player1: 0 pts.        Player2: 20 pts.", game.comment);
 		Assert.Equal("Player2 wins.\nPress Space to restart", game.titleandauthor);
 		Press(game, Keys.Space);
 		Assert.False(Get<bool>(game, "gameend"));
